@@ -1,0 +1,5 @@
+using UnityEngine;
+public class QuitButton : MonoBehaviour
+{
+    public void Quit() => Application.Quit();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class SceneLoader : MonoBehaviour
+{
+    public void TerminateDemo() => SceneManager.LoadScene("Carrier");
+    public void LoadGame() => SceneManager.LoadScene("Game");
+}
