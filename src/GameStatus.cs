@@ -50,6 +50,9 @@ public class GameStatus : MonoBehaviour
     public void Load()
     {
         GameData data = SaveSystem.LoadData(this);
+        // With no save file yet, the counters stay at zero.
+        if (data == null)
+            return;
         jumps = data.jumps;
         falls = data.falls;
         timePlayed = data.timePlayed;
