@@ -67,14 +67,14 @@ public class HitSlider : MonoBehaviour
     {
         Debug.Log("Starting Hit");
 
-        while (hitSlider.value < hitSlider.maxValue)
+        // A jump made by a second press sets launching, which ends the charge, so the slider stays
+        // reset for the next one, and stops a second jump when the slider fills.
+        while (hitSlider.value < hitSlider.maxValue && !playerLauncher.launching)
         {
             hitSlider.value += sliderSpeed * Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
            
-        // A jump made by a second press has already set launching, which stops a second jump when
-        // the slider fills.
         if(!playerLauncher.launching)
             Jump();
     }
