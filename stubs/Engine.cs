@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static float step = 0.02f;
+        internal const float step = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
