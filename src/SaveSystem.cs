@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -36,9 +37,10 @@ public static class SaveSystem
         Debug.Log("Loading 2/6");
         //Initilize new binary formatter
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = new GameDataBinder();
         Debug.Log("Loading 3/6");
         //Initilize file stream
-        FileStream stream = new FileStream(loadPath, FileMode.Open);
+        using FileStream stream = new FileStream(loadPath, FileMode.Open);
         if (!stream.CanRead)
         {
             Debug.Log("No File Stream");
@@ -58,5 +60,18 @@ public static class SaveSystem
     {
         File.Delete(Application.persistentDataPath + ("/GameData.txt"));
         Debug.Log("File Deleted");
+    }
+
+    // Binds the save file's one type to GameData and refuses any other.
+    class GameDataBinder : SerializationBinder
+    {
+        public override System.Type BindToType(string assemblyName, string typeName)
+        {
+            if (typeName != typeof(GameData).FullName)
+            {
+                throw new SerializationException("Save file holds " + typeName + ", not GameData");
+            }
+            return typeof(GameData);
+        }
     }
 }

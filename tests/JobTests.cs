@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -178,6 +180,9 @@ public class JobTests
         Assert.Equal((1, 2f), (status.jumps, status.timePlayed));
         SaveSystem.DeleteData();
         Assert.False(File.Exists(Application.persistentDataPath + "/GameData.txt"));
+        using (FileStream file = File.Create(Application.persistentDataPath + "/GameData.txt"))
+            new BinaryFormatter().Serialize(file, new List<int>());
+        Assert.Throws<SerializationException>(() => SaveSystem.LoadData(null));
     }
 
     [Fact]
