@@ -56,8 +56,6 @@ public class DialogueManager : MonoBehaviour
     {
         continueButton.SetActive(false);
         
-        // index stays on the last sentence after the dialogue ends, so Update keeps comparing
-        // against it.
         if(index < sentences.Length - 1)
         {
             index++;
@@ -73,6 +71,9 @@ public class DialogueManager : MonoBehaviour
             StartCoroutine(FindObjectOfType<DarknessFilter>().FadeIn());
             continueButton.SetActive(false);
             TextCanvas.SetActive(false);
+            // The dialogue is over: Update no longer shows the button or takes Fire1, and the fades
+            // go on.
+            enabled = false;
             StartCoroutine(FindObjectOfType<DarknessFilter>().FadeIn());
         }
     }

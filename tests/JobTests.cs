@@ -245,6 +245,8 @@ public class JobTests
         Frames(1, "Fire1");
         Assert.True(Field<GameObject>(carrier, "body").activeSelf && animator.GetBool("doneTalking"));
         Assert.False(dialogue.TextCanvas.activeSelf);
+        Frames(1, "Fire1");
+        Assert.False(dialogue.continueButton.activeSelf);
         Assert.True(Until(() => Find<DemoTerminator>(), 800));
     }
 
