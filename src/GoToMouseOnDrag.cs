@@ -17,8 +17,10 @@ public class GoToMouseOnDrag : MonoBehaviour
 
     private void OnMouseDrag()
     {
-        // ScreenToWorldPoint takes z from the mouse position, which is zero, so with a perspective
-        // camera this returns the camera's own position.
-        transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        // ScreenToWorldPoint takes z as the distance from the camera, so the pointer is placed at the
+        // object's own depth.
+        Vector3 pointer = Input.mousePosition;
+        pointer.z = transform.position.z - Camera.main.transform.position.z;
+        transform.position = Camera.main.ScreenToWorldPoint(pointer);
     }
 }

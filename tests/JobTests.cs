@@ -282,8 +282,10 @@ public class JobTests
     public void ABoxDraggedWithTheMouseFollowsThePointer()
     {
         Play("Game");
+        Find<Launcher>().transform.position = new Vector3(10, 0);
+        Assert.True(Until(() => Camera.main.transform.position == new Vector3(10, 0, -10), 100));
         Transform box = Find<GoToMouseOnDrag>().transform;
-        foreach (Vector3 press in new[] { new Vector3(100, 100), new Vector3(700, 120) })
+        foreach (Vector3 press in new[] { new Vector3(700, 120), new Vector3(100, 120) })
         {
             Input.mouseHeld = true;
             Input.mousePosition = press;
@@ -292,8 +294,9 @@ public class JobTests
             Frames(1);
             Input.mouseHeld = false;
             Frames(1);
-            // Pressed away from the box, nothing moves; pressed on it, the box follows to (1, 1).
-            Assert.True(box.position == (press.x == 100 ? new Vector3(5, -3) : new Vector3(1, 1)));
+            // Pressed away from the box, nothing moves; pressed on it, the box follows to (11, 1) at its
+            // own depth, in front of the camera that follows the player.
+            Assert.True(box.position == (press.x == 700 ? new Vector3(5, -3) : new Vector3(11, 1)));
         }
     }
 
