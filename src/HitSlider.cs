@@ -20,7 +20,7 @@ public class HitSlider : MonoBehaviour
     void Start()
     {
         playerLauncher = player.GetComponent<Launcher>();
-        hitSlider = FindObjectOfType<Slider>();
+        hitSlider = GetComponent<Slider>();
         hitSlider.value = 0;
         transform.rotation = Quaternion.Euler(0, 0, 0);
         // The marker is placed 80 units per slider unit above the pivot, so 0.5 gives 40.
@@ -56,7 +56,7 @@ public class HitSlider : MonoBehaviour
                 aiming = false;
                 startingLaunch = true;
             }
-            else
+            else if (startingLaunch)
             {
                 Jump();
             }

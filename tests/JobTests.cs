@@ -72,7 +72,8 @@ public class JobTests
         Land(0, -1);
         Jump();
         Assert.Equal(1, status.falls);
-        Frames(60);
+        // In flight, neither aiming nor charging, Fire1 doesn't jump.
+        Frames(60, "Fire1");
         Land(0, 1);
         Frames(1, "Fire1");
         Assert.Equal(2, status.jumps);
