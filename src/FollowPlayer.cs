@@ -21,7 +21,7 @@ public class FollowPlayer : MonoBehaviour
         if(follow)
         {
             // The camera keeps the z offset of the last target so it stays in front of the player.
-            transform.position = transform.position = Vector3.MoveTowards(transform.position, player.transform.position + new Vector3(0, 0 , targetPos.z), speed*Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, player.transform.position + new Vector3(0, 0 , targetPos.z), speed*Time.deltaTime);
         }
     }
 

@@ -108,11 +108,9 @@ public class Grabber : MonoBehaviour
         Debug.DrawRay(hand.transform.position, grabRadius * (grabTarget.transform.position - hand.transform.position), Color.yellow, 1f);
 
         // Casts from the hand toward the grab target for grabRadius world units.
-        RaycastHit2D raycastHit2D = Physics2D.Raycast(
-            (Vector2)hand.transform.position,
-            (Vector2)(grabTarget.transform.position - hand.transform.position),
+        return Physics2D.Raycast(
+            hand.transform.position,
+            grabTarget.transform.position - hand.transform.position,
             grabRadius, layerMask);
-
-        return raycastHit2D;
     }
 }
