@@ -130,22 +130,22 @@ public class Launcher : MonoBehaviour
 
     public void Grab(GameObject h, Rigidbody2D wall)
     {
-        Grabber h1 = h.GetComponent<Grabber>();
-        if(h1.grabbing == false)
+        Grabber grabber = h.GetComponent<Grabber>();
+        if(grabber.grabbing == false)
         { // is hand currently grabbing
             Debug.Log("Changing anchor");
-            h1.grabJoint.connectedBody = wall;
+            grabber.grabJoint.connectedBody = wall;
             Vector2 axis = new Vector2(h.transform.position.x - wall.GetComponent<Transform>().position.x, h.transform.position.y - wall.GetComponent<Transform>().position.y);
             float mag = Vector2.Distance(Vector2.zero, axis);
             Debug.Log("Radius = " + mag);
             float ang = Mathf.Atan2(h.transform.position.y - wall.GetComponent<Transform>().position.y, h.transform.position.x - wall.GetComponent<Transform>().position.x);
             Debug.Log("Angle = " + ang * Mathf.Rad2Deg);
             Debug.Log("Block angle = " + wall.transform.eulerAngles.z*Mathf.Rad2Deg);
-            h1.grabJoint.connectedAnchor = new Vector2(mag * Mathf.Cos(ang - wall.transform.eulerAngles.z * Mathf.Deg2Rad), mag * Mathf.Sin(ang - wall.transform.eulerAngles.z * Mathf.Deg2Rad));
+            grabber.grabJoint.connectedAnchor = new Vector2(mag * Mathf.Cos(ang - wall.transform.eulerAngles.z * Mathf.Deg2Rad), mag * Mathf.Sin(ang - wall.transform.eulerAngles.z * Mathf.Deg2Rad));
 
-            h1.grabJoint.enabled = true;
+            grabber.grabJoint.enabled = true;
 
-            Debug.Log("Setting connect anchor to " + h1.grabJoint.connectedAnchor);
+            Debug.Log("Setting connect anchor to " + grabber.grabJoint.connectedAnchor);
         }
         grabHand = h.GetComponent<Grabber>();
   
