@@ -9,7 +9,7 @@ public class DarknessFilter : MonoBehaviour
     {
         sr = GetComponent<SpriteRenderer>();
 
-        sr.color = new Color(1, 1, 1, 1);
+        sr.color = Color.white;
 
         StartCoroutine(FadeOut());
     }

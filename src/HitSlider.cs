@@ -22,7 +22,7 @@ public class HitSlider : MonoBehaviour
         playerLauncher = player.GetComponent<Launcher>();
         hitSlider = GetComponent<Slider>();
         hitSlider.value = 0;
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
         // The marker is placed 80 units per slider unit above the pivot, so 0.5 gives 40.
         maxSpot.transform.localPosition = new Vector2(0, maxHitValue * 80);
     }
@@ -102,7 +102,7 @@ public class HitSlider : MonoBehaviour
 
     void ChangeMaxSpot()
     {
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
         maxHitValue = 1f;
         maxSpot.transform.localPosition = new Vector2(0, maxHitValue * 80);
     }

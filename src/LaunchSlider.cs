@@ -14,7 +14,7 @@ public class LaunchSlider : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
         oscillating = true;
         maxHitValue = 1f;
         maxSpot.transform.localPosition = new Vector2(0, maxHitValue * 80);
@@ -50,7 +50,7 @@ public class LaunchSlider : MonoBehaviour
 
     void ChangeMaxSpot()
     {
-        transform.rotation = Quaternion.Euler(0, 0, 0);
+        transform.rotation = Quaternion.identity;
         maxHitValue = 1f;
         maxSpot.transform.localPosition = new Vector2(0, maxHitValue * 80);
     }

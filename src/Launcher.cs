@@ -83,11 +83,11 @@ public class Launcher : MonoBehaviour
 
             hand.grabJoint.enabled = false;
             hand.grabJoint.connectedBody = null;
-            hand.grabJoint.connectedAnchor = new Vector2(0,0);
+            hand.grabJoint.connectedAnchor = Vector2.zero;
  
             hand1.grabJoint.enabled = false;
             hand1.grabJoint.connectedBody = null;
-            hand1.grabJoint.connectedAnchor = new Vector2(0, 0);
+            hand1.grabJoint.connectedAnchor = Vector2.zero;
         }
     }
 
@@ -160,11 +160,11 @@ public class Launcher : MonoBehaviour
         {
             h.grabJoint.enabled = false;
             h.grabJoint.connectedBody = null;
-            h.grabJoint.connectedAnchor = new Vector2(0, 0);
+            h.grabJoint.connectedAnchor = Vector2.zero;
 
             h.grabFixedJoint.enabled = false;
             h.grabFixedJoint.connectedBody = null;
-            h.grabFixedJoint.connectedAnchor = new Vector2(0, 0);
+            h.grabFixedJoint.connectedAnchor = Vector2.zero;
 
             h.grabbing = false;
             h.grabRadius = h.originalGrabRadius;
@@ -177,11 +177,11 @@ public class Launcher : MonoBehaviour
     {
         h.grabJoint.enabled = false;
         h.grabJoint.connectedBody = null;
-        h.grabJoint.connectedAnchor = new Vector2(0, 0);
+        h.grabJoint.connectedAnchor = Vector2.zero;
 
         h.grabFixedJoint.enabled = false;
         h.grabFixedJoint.connectedBody = null;
-        h.grabFixedJoint.connectedAnchor = new Vector2(0, 0);
+        h.grabFixedJoint.connectedAnchor = Vector2.zero;
 
         h.grabbing = false;
 
@@ -245,7 +245,7 @@ public class Launcher : MonoBehaviour
                     Grab(hand.gameObject, hand.collidingWall.GetComponent<Rigidbody2D>());
                     Grab(hand1.gameObject, hand1.collidingWall.GetComponent<Rigidbody2D>());
 
-                    GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+                    GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 }
                 
 

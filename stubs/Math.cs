@@ -74,6 +74,7 @@ namespace UnityEngine
         internal float degrees;
 
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { degrees = z };
+        public static Quaternion identity => new Quaternion();
     }
 
     public enum Space { World, Self }
